@@ -15,7 +15,6 @@ using System.Xml.Serialization;
 using SolleFen.ImportModel2;
 using SolleFen.Interfaces;
 using PlausexCentralInfrastructure.Interfaces;
-using PlausexCentralInfrastructure.Types;
 using SolleFen.Repository;
 
 using Oracle.ManagedDataAccess.Client;

@@ -5,16 +5,12 @@ using System.Linq;
 using System.Text;
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
-using Concevis.Data.Common.DAL;
-using Concevis.Data.Common.BLL;
-using Concevis.Data.Common.SQL;
 using PlausexCentralInfrastructure;
 using PlausexCentralInfrastructure.Extensions;
 using SolleFen.ImportModel2;
 using SolleFen.Repository;
 using SolleFen.ISOS.ISOS;
 using SolleFen.Interfaces;
-using SolleFen.Logger;
 
 
 
@@ -59,16 +55,16 @@ namespace SolleFen.ImportBehavior
 
 			int nStandortId = -1;
 			bool bImportPrivilege = prerequisites.HasImportPrivilege(m_UserId);
-			prerequisites.GetStandortIdForUser(m_UserId, out nStandortId);
+			prerequisites.GetStandortIdForUser(m_UserId, ref nStandortId);
 
 			// The year check's result is not used; the method always reports success once the
 			// import run record has been created.
-			bool b = prerequisites.TestDossierJahr(xml.infos.expInfos.erhebungsjahr.YearWithLocalTimeToInt(), xml.dossier.ToList());
+			prerequisites.TestDossierJahr(xml.infos.expInfos.erhebungsjahr.YearWithLocalTimeToInt(), xml.dossier.ToList());
 
 			ImportModel.Importlauf importlauf = new ImportModel.Importlauf();
 			// The import run is recorded even when the user lacks import rights; the right is
 			// stored with it.
-			prerequisites.CreateImportInfos(xml, sXmlFile, m_UserId, bImportPrivilege, nStandortId, out importlauf);
+			prerequisites.CreateImportInfos(xml, sXmlFile, m_UserId, bImportPrivilege, nStandortId, ref importlauf);
 			this.Importlauf = importlauf;
 
 			return true;

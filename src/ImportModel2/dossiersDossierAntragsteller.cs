@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Xml.Schema;
-using Plausex;
 using PlausexCentralInfrastructure.Extensions;
 
 namespace SolleFen.ImportModel2

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Xml.Schema;
-using Plausex;
 using PlausexCentralInfrastructure.Extensions;
 
 namespace SolleFen.ImportModel2

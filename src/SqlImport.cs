@@ -1,0 +1,9 @@
+namespace SolleFen
+{
+    /// <summary>
+    /// Datenbankabhängiges Verhalten für SQL Server; Importer wählt damit die SqlConnection.
+    /// </summary>
+    public abstract class SqlImport
+    {
+    }
+}
