@@ -1047,7 +1047,7 @@ namespace SolleFen.ImportModel2
 			}
 			set
 			{
-				this.dossierField = value;
+				this.dossierField = value ?? new dossiersDossier[0];
 			}
 		}
 	}
