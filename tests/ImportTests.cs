@@ -77,12 +77,17 @@ namespace SolleFen.Tests
             string sTransactionId = null;
             int nSprache = 0;
 
-            Assert.True(importer.PerformImportXmlString(Delivery(Dossier(101, 7)), ref sTransactionId, ref nSprache), importer.LastErrorMessage);
+            string sXml = Delivery(Dossier(101, 7, "nationalitaet_land_id=\"DE\" versichertennummer=\"756.9217.0769.85\"", "<sh_bedarf><bedarf bedarfsart_id=\"1\" betrag=\"5\" /></sh_bedarf>"));
+
+            Assert.True(importer.PerformImportXmlString(sXml, ref sTransactionId, ref nSprache), importer.LastErrorMessage);
 
             Assert.True(Guid.TryParse(sTransactionId, out _));
             Assert.Equal(2, nSprache);
             Assert.Equal(1, Count("import_laeufe WHERE import_file = 'udidpcs_" + sTransactionId + ".xml'"));
-            Assert.Equal(1, Count("roh_sh_dossier WHERE dossiernummer = 7"));
+            Assert.Equal(1, Count("soz_leistungstraeger_datenimport WHERE anzahl_dossiers_importiert = 1"));
+            Assert.Equal(1, Count("sh_dossier WHERE dossiernummer = 7"));
+            Assert.Equal(1, Count("roh_sh_bedarf"));
+            Assert.Equal(1, Count("roh_antragsteller WHERE nationalitaet_land_id = 8207 AND versichertennummer = '" + AESHelper.EncryptISOSAHVNummer("7569217076985", KeyPath) + "'"));
         }
 
         [Fact]
