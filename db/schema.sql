@@ -200,7 +200,8 @@ CREATE TABLE roh_antragsteller (
   zvr_gemeinde_id NUMBER(10),
   b_ausb_abgebrochen NUMBER(1),
   b_arbeit_unregelmaessig NUMBER(1),
-  zvr_plz VARCHAR2(100)
+  zvr_plz VARCHAR2(100),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_antragsteller_albv (
@@ -212,7 +213,8 @@ CREATE TABLE roh_antragsteller_albv (
   betrag_tot_auszahlungen NUMBER(12,2),
   dat_letzte_zahlung DATE,
   b_bezug_stichtag NUMBER(1),
-  betrag_zugesprochen NUMBER(12,2)
+  betrag_zugesprochen NUMBER(12,2),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_antragsteller_bedarf (
@@ -222,7 +224,8 @@ CREATE TABLE roh_antragsteller_bedarf (
   betrag NUMBER(12,2),
   massnahme_grund_id NUMBER(10),
   b_in_abklaerung NUMBER(1),
-  bedarfsart_id NUMBER(10)
+  bedarfsart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_antragsteller_einkommen (
@@ -231,7 +234,8 @@ CREATE TABLE roh_antragsteller_einkommen (
   ins_dat DATE,
   betrag NUMBER(12,2),
   b_in_abklaerung NUMBER(1),
-  einkommensart_id NUMBER(10)
+  einkommensart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_antragsteller_erwerbsit (
@@ -239,7 +243,8 @@ CREATE TABLE roh_antragsteller_erwerbsit (
   version NUMBER(10) NOT NULL,
   ins_dat DATE,
   indx NUMBER(10),
-  erwerbsituation_id NUMBER(10) NOT NULL
+  erwerbsituation_id NUMBER(10) NOT NULL,
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_ausgabe (
@@ -248,7 +253,8 @@ CREATE TABLE roh_sh_ausgabe (
   ins_dat DATE,
   betrag NUMBER(12,2),
   b_in_abklaerung NUMBER(1),
-  ausgabeart_id NUMBER(10)
+  ausgabeart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_bedarf (
@@ -256,7 +262,8 @@ CREATE TABLE roh_sh_bedarf (
   version NUMBER(10) NOT NULL,
   ins_dat DATE,
   betrag NUMBER(12,2),
-  bedarfsart_id NUMBER(10)
+  bedarfsart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_massnahme (
@@ -265,7 +272,8 @@ CREATE TABLE roh_sh_massnahme (
   ins_dat DATE,
   massnahme_id NUMBER(10),
   wert VARCHAR2(100),
-  kommentar VARCHAR2(100)
+  kommentar VARCHAR2(100),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_merkmal (
@@ -273,7 +281,8 @@ CREATE TABLE roh_sh_merkmal (
   version NUMBER(10) NOT NULL,
   ins_dat DATE,
   merkmal_id NUMBER(10),
-  wert VARCHAR2(100)
+  wert VARCHAR2(100),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_auszahlung_monat (
@@ -281,7 +290,8 @@ CREATE TABLE roh_sh_auszahlung_monat (
   version NUMBER(10) NOT NULL,
   ins_dat DATE,
   monat_id NUMBER(10),
-  betrag NUMBER(12,2)
+  betrag NUMBER(12,2),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_zusatzeinkommen (
@@ -290,7 +300,8 @@ CREATE TABLE roh_sh_zusatzeinkommen (
   ins_dat DATE,
   betrag NUMBER(12,2),
   b_in_abklaerung NUMBER(1),
-  sh_einkommensart_id NUMBER(10)
+  sh_einkommensart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_sh_wbsl_einkommen (
@@ -298,7 +309,8 @@ CREATE TABLE roh_sh_wbsl_einkommen (
   version NUMBER(10) NOT NULL,
   ins_dat DATE,
   b_in_abklaerung NUMBER(1),
-  sh_einkommensart_id NUMBER(10)
+  sh_einkommensart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_ue_person (
@@ -321,7 +333,8 @@ CREATE TABLE roh_ue_person (
   invaliditaetsgrad_id NUMBER(10),
   tagmonat VARCHAR2(100),
   in_ch_seit_jahr NUMBER(10),
-  zivilstand_id NUMBER(10)
+  zivilstand_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_ue_person_albv (
@@ -334,7 +347,8 @@ CREATE TABLE roh_ue_person_albv (
   betrag_tot_auszahlungen NUMBER(12,2),
   dat_letzte_zahlung DATE,
   b_bezug_stichtag NUMBER(1),
-  betrag_zugesprochen NUMBER(12,2)
+  betrag_zugesprochen NUMBER(12,2),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_ue_person_bedarf (
@@ -345,7 +359,8 @@ CREATE TABLE roh_ue_person_bedarf (
   betrag NUMBER(12,2),
   massnahme_grund_id NUMBER(10),
   b_in_abklaerung NUMBER(1),
-  bedarfsart_id NUMBER(10)
+  bedarfsart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_ue_person_erwerbsit (
@@ -354,7 +369,8 @@ CREATE TABLE roh_ue_person_erwerbsit (
   ue_person_id NUMBER(10) NOT NULL,
   ins_dat DATE,
   indx NUMBER(10),
-  erwerbsituation_id NUMBER(10) NOT NULL
+  erwerbsituation_id NUMBER(10) NOT NULL,
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_ue_person_einkommen (
@@ -364,7 +380,8 @@ CREATE TABLE roh_ue_person_einkommen (
   ins_dat DATE,
   betrag NUMBER(12,2),
   b_in_abklaerung NUMBER(1),
-  einkommensart_id NUMBER(10)
+  einkommensart_id NUMBER(10),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 
 CREATE TABLE roh_hh_person (
@@ -378,7 +395,8 @@ CREATE TABLE roh_hh_person (
   person_fremd_id VARCHAR2(100),
   versichertennummer VARCHAR2(64),
   verwandtschaftsgrad_id NUMBER(10),
-  b_separate_unterstuetzung NUMBER(1)
+  b_separate_unterstuetzung NUMBER(1),
+  FOREIGN KEY (sh_dossier_id) REFERENCES roh_sh_dossier (sh_dossier_id) ON DELETE CASCADE
 );
 -- Productive and secured dossiers have the columns of the raw dossiers
 CREATE TABLE sh_dossier LIKE roh_sh_dossier;

@@ -55,6 +55,7 @@ namespace SolleFen.Tests
             Assert.Equal(3, Count("roh_sh_dossier"));
             Assert.Equal(3, Count("sh_dossier"));
             Assert.Equal(0, Count("sh_dossier WHERE sh_dossier_id = " + first));
+            Assert.All(m_sChildTables, t => Assert.Equal(0, Count(t + " WHERE sh_dossier_id NOT IN (SELECT sh_dossier_id FROM roh_sh_dossier)")));
         }
 
         [Fact]
