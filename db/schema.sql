@@ -82,6 +82,8 @@ CREATE TABLE soz_leistungstraeger_datenimport (
 );
 
 -- Raw tables: one column per stored property of the row class (ImportModel2)
+-- The child tables' rows go with their dossier (ON DELETE CASCADE): a replaced dossier is deleted
+-- from the dossier tables only (ISOSOracleImport.DeleteShDossier).
 CREATE TABLE roh_sh_dossier (
   sh_dossier_id NUMBER(10) NOT NULL,
   version NUMBER(10) NOT NULL,
