@@ -623,7 +623,7 @@ namespace SolleFen
                         this.m_importBehavior.StartTime = DateTime.Now;
 
                         // When the delivery preconditions fail, nothing is written. The
-                        // transaction is rolled back below, but the method still returns true.
+                        // transaction is rolled back below, and the method returns false.
                         if (this.m_importBehavior.Prerequisites(root, sXmlFile, dbConnection, dbTransaction))
                         {
                             //------------------------------------------------------------------------------
@@ -784,13 +784,13 @@ namespace SolleFen
                         return false;
                     }
 
-                    // A false result from the preconditions leads to a rollback, yet the method
-                    // still returns true below.
+                    // A false result from the preconditions leads to a rollback, and the method
+                    // returns false.
                     if (bResult) dbTransaction.Commit();
                     else dbTransaction.Rollback();
 
                     dbConnection.Close();
-                    return true;
+                    return bResult;
                 }
                 else
                 {
