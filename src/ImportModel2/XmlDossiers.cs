@@ -1003,7 +1003,7 @@ namespace SolleFen.ImportModel2
 
 
 	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://xmlns.sasta.ch/dossiers/15")]
-	[System.Xml.Serialization.XmlRootAttribute(Namespace = "http://xmlns.sasta.ch/dossiers/15", IsNullable = false)]
+	[System.Xml.Serialization.XmlRootAttribute("dossiers", Namespace = "http://xmlns.sasta.ch/dossiers/15", IsNullable = false)]
 	public class XmlDossiers
 	{
 		/// <summary>
