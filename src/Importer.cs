@@ -469,9 +469,8 @@ namespace SolleFen
                         if (nKantonLandId >= 198 && nKantonLandId <= 223)
                         {
                             o.antragsteller.zuzug_kant_kanton_id = this.m_dicKanton.Where(d => d.Value == this.m_dicKantonLand[nKantonLandId]).FirstOrDefault().Key.ToString();
-                            // This test reads zuzug_kant_land_id before line 415 overwrites it. It
-                            // compares the raw input value with "0".
-                            o.antragsteller.zuzug_kant_kanton_id = (o.antragsteller.zuzug_kant_land_id == "0" ? "-9" : o.antragsteller.zuzug_kant_kanton_id);
+                            // A canton text without a match in the canton table becomes -9.
+                            o.antragsteller.zuzug_kant_kanton_id = (o.antragsteller.zuzug_kant_kanton_id == "0" ? "-9" : o.antragsteller.zuzug_kant_kanton_id);
 
                             o.antragsteller.zuzug_kant_land_id = "131";
                         }
