@@ -145,7 +145,7 @@ namespace SolleFen
                     _loggerXml.WriteErrorLog(String.Format(SolleFen.Properties.Resources.IDS_SCHEMA_VALIDIERUNG_ERFOLGREICH, sSchemaFile));
 
                     // Deserialize: Now you have a new object with all of the data
-                    xmlDossiers = this.Serialize(sXmlFile);
+                    xmlDossiers = this.Deserialize(sXmlFile);
 
                     // TransformValues must run before SetDossierKeys and before Import. It
                     // rewrites codes and encrypts insurance numbers in place, so the rows that are
@@ -359,7 +359,7 @@ namespace SolleFen
         #region >>> PRIVATE METHODS <<<
         
         /// <summary> Deserialisiert XML </summary>
-        private XmlDossiers Serialize(string sXmlFile)
+        private XmlDossiers Deserialize(string sXmlFile)
         {
             // Deserializes the file with the root element set to dossiers in the dossiers/15
             // namespace, so it matches the namespace used in the schema check.
@@ -384,7 +384,7 @@ namespace SolleFen
         /// <summary> Deserialisiert XML aus einem XML-String </summary>
         private XmlDossiers DeserializeXmlString(string sXml)
         {
-            // Same root override as Serialize, but the input is read from an XML string instead of
+            // Same root override as Deserialize, but the input is read from an XML string instead of
             // a file.
             XmlDossiers xmlDossiers = new XmlDossiers();
 
