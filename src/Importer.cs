@@ -12,6 +12,7 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
+using SolleFen.ImportModel;
 using SolleFen.ImportModel2;
 using SolleFen.Interfaces;
 using PlausexCentralInfrastructure.Interfaces;
@@ -632,7 +633,7 @@ namespace SolleFen
                             CodeTableDictionaryRepository rep = new CodeTableDictionaryRepository(this.m_sConnectionString);
 
                             // Dossiers ohne erste Auszahlung im Erhebungsjahr nicht importieren (Grund 2)
-                            List<dossiersDossier> listDossiersNotImported = root.dossier.Where(d => d.b_neubezuegerrecord == 0 && (string.IsNullOrEmpty(d.dat_erste_auszahlung) || DateTime.Parse(d.dat_erste_auszahlung).Year != d.jahr) && d.jahr == int.Parse(root.infos.expInfos.erhebungsjahr))
+                            List<dossiersDossier> listDossiersNotImported = root.dossier.Where(d => d.b_neubezuegerrecord == (int)eIsZBesRecord.IsZZustand && (string.IsNullOrEmpty(d.dat_erste_auszahlung) || DateTime.Parse(d.dat_erste_auszahlung).Year != d.jahr) && d.jahr == int.Parse(root.infos.expInfos.erhebungsjahr))
                             .Select(d =>
                             {
                                 d.grund_id = 2;
@@ -641,7 +642,7 @@ namespace SolleFen
                             }).ToList();
 
                             // jetzt noch zusätzlich: Dossiers mit b_neubezuegerrecord == 1 und b_bezug_stichtag == 2, deren letzte Zahlung vor dem 01.07. des Vorjahres liegt (Grund 1)
-                            listDossiersNotImported.AddRange(root.dossier.Where(d => d.b_neubezuegerrecord == 1 && d.b_bezug_stichtag == "2" && !string.IsNullOrEmpty(d.dat_letzte_zahlung) && DateTime.Parse(d.dat_letzte_zahlung) < DateTime.Parse("01.07." + (d.jahr - 1).ToString()) && d.jahr == int.Parse(root.infos.expInfos.erhebungsjahr))
+                            listDossiersNotImported.AddRange(root.dossier.Where(d => d.b_neubezuegerrecord == (int)eIsZBesRecord.IsAZustand && d.b_bezug_stichtag == "2" && !string.IsNullOrEmpty(d.dat_letzte_zahlung) && DateTime.Parse(d.dat_letzte_zahlung) < DateTime.Parse("01.07." + (d.jahr - 1).ToString()) && d.jahr == int.Parse(root.infos.expInfos.erhebungsjahr))
                             .Select(d =>
                             {
                                 d.grund_id = 1;
