@@ -207,11 +207,9 @@ namespace SolleFen
 
 
                 // TransactionId erstellen
-                System.Guid sGuid;
                 // A new GUID is made for every call. It is returned through sTransactionId and
                 // also becomes part of the pseudo file name, for example "udidpcs_<guid>.xml".
-                sGuid = Guid.NewGuid();
-                sTransactionId = sGuid.ToString();
+                sTransactionId = Guid.NewGuid().ToString();
                 // The language is returned through nSprache. If feedbackSprache is not a number,
                 // TryParse sets nSprache to 0.
                 sXmlFile = string.Format(sXmlFile, sTransactionId);

@@ -97,9 +97,7 @@ namespace SolleFen.ImportBehavior
 			// By default the raw-data table "roh_" + name is opened, e.g. "sh_dossier" becomes
 			// "roh_sh_dossier".
 			string sRohTableName = bIsRohdaten ? "roh_" + sTableName : sTableName;
-			DataTable dt = base.OpenTable(sRohTableName, true);
-
-			return dt;
+			return base.OpenTable(sRohTableName, true);
 		}
 
 		public override void InsertTable(DataTable dt, IDbConnection dbConnection, IDbTransaction dbTransaction, bool bOverwrite = false)
