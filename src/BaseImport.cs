@@ -17,14 +17,14 @@ namespace SolleFen {
           int i = 0;
           object[] dr = new object[dt.Columns.Count];
           foreach (DataColumn dc in dt.Columns) {
-            if (arg_type.GetMember(dc.ColumnName)!.Length > 0) {
-              MemberInfo member = arg_type.GetMember(dc.ColumnName)![0];
+            if (arg_type.GetMember(dc.ColumnName).Length > 0) {
+              MemberInfo member = arg_type.GetMember(dc.ColumnName)[0];
               if (member.MemberType == MemberTypes.Property) {
                 var pi = member as PropertyInfo;
-                dr[i] = pi!.GetValue(itm, null)!;
+                dr[i] = pi.GetValue(itm, null);
                 // Empty strings are stored as null so the column holds no value rather than "".
                 if (dr[i] is not null && dr[i].Equals("")) {
-                  dr[i] = null!;
+                  dr[i] = null;
                 }
               }
             }

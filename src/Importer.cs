@@ -371,7 +371,7 @@ namespace SolleFen
                 xmlRoot.Namespace = "http://xmlns.sasta.ch/dossiers/15";
                 // The root override must match the namespace used by Validate. Otherwise the
                 // XmlSerializer rejects the document root.
-                xmlRoot.ElementName = "dossiers"; ;
+                xmlRoot.ElementName = "dossiers";
                 
                 XmlSerializer deserializer = new XmlSerializer(typeof(XmlDossiers), xmlRoot);
 
@@ -392,7 +392,7 @@ namespace SolleFen
             {
                 XmlRootAttribute xmlRoot = new XmlRootAttribute("dossiers");
                 xmlRoot.Namespace = "http://xmlns.sasta.ch/dossiers/15";
-                xmlRoot.ElementName = "dossiers"; ;
+                xmlRoot.ElementName = "dossiers";
 
                 XmlSerializer deserializer = new XmlSerializer(typeof(XmlDossiers), xmlRoot);
 

@@ -394,7 +394,7 @@ namespace SolleFen.ImportBehavior
 				// The six clauses each end in " AND "; cutting at the last one leaves a WHERE of
 				// six equality tests. The parameters carry no value yet, they are filled per row
 				// below.
-				command.CommandText = sbCommand.ToString().Substring(0, sbCommand.ToString().LastIndexOf(" AND ")).ToString();
+				command.CommandText = sbCommand.ToString().Substring(0, sbCommand.ToString().LastIndexOf(" AND "));
 
 				foreach (dossiersDossier d in rows)
 				{
@@ -565,7 +565,7 @@ namespace SolleFen.ImportBehavior
 			}
 
 			// Drops the trailing " AND " so the six clauses form one condition.
-			return sbWhereClause.ToString().Substring(0, sbWhereClause.ToString().LastIndexOf(" AND ")).ToString();
+			return sbWhereClause.ToString().Substring(0, sbWhereClause.ToString().LastIndexOf(" AND "));
 		}
 
 		private string BuildCascadeWhereClause(DataTable dtDossier, DataTable dtCascade, OracleCommand command)
@@ -598,7 +598,7 @@ namespace SolleFen.ImportBehavior
 				sbWhereClause.Append(" AND ");
 			}
 
-			return sbWhereClause.ToString().Substring(0, sbWhereClause.ToString().LastIndexOf(" AND ")).ToString();
+			return sbWhereClause.ToString().Substring(0, sbWhereClause.ToString().LastIndexOf(" AND "));
 		}
 
 		private string AddParameter(OracleCommand command, string sColName, decimal[] arrValue)

@@ -354,7 +354,7 @@ namespace SolleFen.ImportModel2 {
             // to its own children.
             if (this.antragsteller != null) { this.antragsteller.SetDossierKey(this.sh_dossier_id, this.version); }
             if (this.ue != null) {
-                this.ue.Select(o => { o.SetDossierKey(this.sh_dossier_id, this.version); return o; }).ToList(); ;
+                this.ue.Select(o => { o.SetDossierKey(this.sh_dossier_id, this.version); return o; }).ToList();
                 // Numbers the persons 1..n in array order. With three persons the IDs are 1, 2 and
                 // 3. Numbering restarts at 1 on every call, so calling the method again gives the
                 // same IDs for the same order. Reordering the array changes the IDs.
