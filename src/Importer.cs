@@ -675,26 +675,26 @@ namespace SolleFen
                                 .Select(o => o.antragsteller.antragsteller_albv).ToList<dossiersDossierAntragstellerAntragsteller_albv>()
                                 , dossiersDossierAntragstellerAntragsteller_albv.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.antragsteller.antragsteller_bedarf != null)
-                                .SelectMany(o => o.antragsteller.antragsteller_bedarf.Select(p => p)).ToList<dossiersDossierAntragstellerBedarf>()
+                                .SelectMany(o => o.antragsteller.antragsteller_bedarf).ToList<dossiersDossierAntragstellerBedarf>()
                                 , dossiersDossierAntragstellerBedarf.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.antragsteller.antragsteller_einkommen != null)
-                                .SelectMany(o => o.antragsteller.antragsteller_einkommen.Select(p => p)).ToList<dossiersDossierAntragstellerEinkommen>()
+                                .SelectMany(o => o.antragsteller.antragsteller_einkommen).ToList<dossiersDossierAntragstellerEinkommen>()
                                 , dossiersDossierAntragstellerEinkommen.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.antragsteller.antragsteller_erwerbsituation != null)
-                                .SelectMany(o => o.antragsteller.antragsteller_erwerbsituation.Select(p => p)).ToList<dossiersDossierAntragstellerErwerbsituation>()
+                                .SelectMany(o => o.antragsteller.antragsteller_erwerbsituation).ToList<dossiersDossierAntragstellerErwerbsituation>()
                                 , dossiersDossierAntragstellerErwerbsituation.TableName, dbConnection, dbTransaction, bForceOverwrite);
 
                             // DORVINIXDossierAusgabe                                (sh_ausgabe)
                             this.ImportTable(dossierRoot.Where(o => o.sh_ausgabe != null)
-                                .SelectMany(o => o.sh_ausgabe.Select(p => p)).ToList<dossiersDossierAusgabe>()
+                                .SelectMany(o => o.sh_ausgabe).ToList<dossiersDossierAusgabe>()
                                 , dossiersDossierAusgabe.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierBedarf                         (sh_bedarf)
                             this.ImportTable(dossierRoot.Where(o => o.sh_bedarf != null)
-                                .SelectMany(o => o.sh_bedarf.Select(p => p)).ToList<dossiersDossierBedarf>()
+                                .SelectMany(o => o.sh_bedarf).ToList<dossiersDossierBedarf>()
                                 , dossiersDossierBedarf.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierMassnahme                          (sh_massnahme)
                             this.ImportTable(dossierRoot.Where(o => o.sh_massnahme != null)
-                                .SelectMany(o => o.sh_massnahme.Select(p => p)).ToList<dossiersDossierMassnahme>()
+                                .SelectMany(o => o.sh_massnahme).ToList<dossiersDossierMassnahme>()
                                 , dossiersDossierMassnahme.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierSH_merkmal                          (sh_merkmal)
                             this.ImportTable(dossierRoot.Where(o => o.sh_merkmal != null)
@@ -702,15 +702,15 @@ namespace SolleFen
                                 , dossiersDossierSh_merkmal.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierAuszahlung                             (sh_auszahlung)
                             this.ImportTable(dossierRoot.Where(o => o.sh_auszahlung != null)
-                                .SelectMany(o => o.sh_auszahlung.Select(p => p)).ToList<dossiersDossierMonat>()
+                                .SelectMany(o => o.sh_auszahlung).ToList<dossiersDossierMonat>()
                                 , dossiersDossierMonat.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierZusatzeinkommen                    (sh_zusatzeinkommen)
                             this.ImportTable(dossierRoot.Where(o => o.sh_zusatzeinkommen != null)
-                                .SelectMany(o => o.sh_zusatzeinkommen.Select(p => p)).ToList<dossiersDossierSh_einkommen>()
+                                .SelectMany(o => o.sh_zusatzeinkommen).ToList<dossiersDossierSh_einkommen>()
                                 , dossiersDossierSh_einkommen.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierWbsleinkommen                      (sh_wbsl_einkommen)
                             this.ImportTable(dossierRoot.Where(o => o.sh_wbsl_einkommen != null)
-                                .SelectMany(o => o.sh_wbsl_einkommen.Select(p => p)).ToList<dossiersDossierSh_einkommen1>()
+                                .SelectMany(o => o.sh_wbsl_einkommen).ToList<dossiersDossierSh_einkommen1>()
                                 , dossiersDossierSh_einkommen1.TableName, dbConnection, dbTransaction, bForceOverwrite);
 
                             // DORVINIXDossierUeAntragsteller                        (ue:person)
@@ -718,7 +718,7 @@ namespace SolleFen
                             // DORVINIXDossierUePersonEinkommen                      (ue:person:ue_person_einkommen)
                             // DORVINIXDossierUePersonErwerbsituation                (ue:person:ue_erwerbssituation)
                             this.ImportTable(dossierRoot.Where(o => o.ue != null)
-                                .SelectMany(o => o.ue.Select(p => p)).ToList<dossiersDossierUe_person>()
+                                .SelectMany(o => o.ue).ToList<dossiersDossierUe_person>()
                                 , dossiersDossierUe_person.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // The UE person tables read every person from the dossiers that were
                             // kept. Persons of set-aside dossiers are not written.
@@ -728,19 +728,19 @@ namespace SolleFen
                                 , dossiersDossierUe_personUe_person_albv.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.ue != null)
                                 .SelectMany(p => p.ue).Where(p => p.ue_person_bedarf != null)
-                                .SelectMany(o => o.ue_person_bedarf.Select(p => p)).ToList<dossiersDossierUe_personBedarf>()
+                                .SelectMany(o => o.ue_person_bedarf).ToList<dossiersDossierUe_personBedarf>()
                                 , dossiersDossierUe_personBedarf.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.ue != null)
                                 .SelectMany(p => p.ue).Where(p => p.ue_person_erwerbsituation != null)
-                                .SelectMany(o => o.ue_person_erwerbsituation.Select(p => p)).ToList<dossiersDossierUe_personErwerbsituation>()
+                                .SelectMany(o => o.ue_person_erwerbsituation).ToList<dossiersDossierUe_personErwerbsituation>()
                                 , dossiersDossierUe_personErwerbsituation.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             this.ImportTable(dossierRoot.Where(o => o.ue != null)
                                 .SelectMany(p => p.ue).Where(p => p.ue_person_einkommen != null)
-                                .SelectMany(o => o.ue_person_einkommen.Select(p => p)).ToList<dossiersDossierUe_personEinkommen>()
+                                .SelectMany(o => o.ue_person_einkommen).ToList<dossiersDossierUe_personEinkommen>()
                                 , dossiersDossierUe_personEinkommen.TableName, dbConnection, dbTransaction, bForceOverwrite);
                             // DORVINIXDossierHHPerson                               (hh:person)
                             this.ImportTable(dossierRoot.Where(o => o.hh != null)
-                                .SelectMany(p => p.hh.Select(p2 => p2)).ToList<dossiersDossierHh_person>()
+                                .SelectMany(p => p.hh).ToList<dossiersDossierHh_person>()
                                 , dossiersDossierHh_person.TableName, dbConnection, dbTransaction, bForceOverwrite);
 
 
